@@ -158,6 +158,10 @@ public class PlayerManager : MonoBehaviour {
 	}
 	
 	public static void GotoPosition (Vector3 pos) {
+		// Moves the spawn origin, as Spawn does; the players stay where they are.
+		if (instance != null) {
+			instance.transform.position = pos;
+		}
 	}
 	
 	/// <summary>
