@@ -64,6 +64,10 @@ public static class Host {
 			s.AppendLine("  box " + r);
 		}
 		foreach (GameObject go in Engine.Objects()) {
+			GUITexture shown = go.GetComponent<GUITexture>();
+			if (shown != null && shown.enabled) {
+				s.AppendLine("  guitexture [" + (shown.texture == null ? "none" : shown.texture.name) + "]");
+			}
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null) {
 				s.AppendLine("  text " + go.name + ": \"" + text.text + "\"");

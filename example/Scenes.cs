@@ -31,7 +31,7 @@ public static class Scenes {
 	static void MainMenu() {
 		LoadingScreen();
 		new GameObject("LevelManager").AddComponent<LevelManager>();
-		new GameObject("Purchase").AddComponent<Purchase>();
+		new GameObject("Store").AddComponent<Purchase>();
 		MainMneu menu = new GameObject("Cursor").AddComponent<MainMneu>();
 		menu.storyMode = Text("Play", "story", new Vector3(0f, 1f, 0f));
 		menu.donate = Text("Purchase", "purchase", new Vector3(0f, 0f, 0f));

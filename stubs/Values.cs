@@ -2,6 +2,7 @@
 // Resolution): only what the game's scripts call. == on Vector3 and Color is approximate, as in
 // Unity.
 using System;
+using System.Globalization;
 
 namespace UnityEngine {
 
@@ -42,7 +43,7 @@ namespace UnityEngine {
 
 		public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -139,7 +140,7 @@ namespace UnityEngine {
 
 		public override bool Equals(object other) { return other is Color c && c == this; }
 		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return string.Format("RGBA({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", r, g, b, a); }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", r, g, b, a); }
 	}
 
 	public struct Rect {
@@ -152,7 +153,7 @@ namespace UnityEngine {
 		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
 
-		public override string ToString() { return string.Format("({0:0}, {1:0}, {2:0}, {3:0})", x, y, width, height); }
+		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0}, {1:0}, {2:0}, {3:0})", x, y, width, height); }
 	}
 
 	public struct Resolution {
