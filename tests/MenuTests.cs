@@ -63,7 +63,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void PurchaseAnswersUnpaidAndTheLockStays() {
+	public void PurchaseAnswersUnpaidUntilTheStoreSellsAndOnlyThenTheLockGoes() {
 		Play.Start("MainMenu");
 		Play.Run("150");
 		Assert.NotNull(Purchase.Instance.Receipts);
@@ -77,14 +77,10 @@ public class MenuTests {
 		Engine.LoadScene("Lobby");
 		Play.Run("5");
 		Assert.NotNull(Play.Find("PurchaseLock"));
-	}
-
-	[Fact]
-	public void BoughtGameThanksAndRemovesThePurchaseLock() {
-		Play.Start("MainMenu");
-		OuyaSDK.SellForTest(true);
+		Engine.LoadScene("MainMenu");
 		Play.Run("150");
 		Select("down", 1);
+		OuyaSDK.SellForTest(true);
 		Play.Run("1 jump");
 		Assert.Equal("Thank You!", Text("Purchase"));
 		Assert.True(MainMneu.purchasedGame);
