@@ -31,10 +31,15 @@ static class Play {
 		return value;
 	}
 
-	public static void Start(string scene, string lang = "en_US.UTF-8") {
+	/// <summary>The game's statics as a new run of the program finds them.</summary>
+	public static void Fresh(string lang = "en_US.UTF-8") {
 		foreach (var f in initial)
 			f.Key.SetValue(null, Copy(f.Value));
 		Environment.SetEnvironmentVariable("LANG", lang);
+	}
+
+	public static void Start(string scene, string lang = "en_US.UTF-8") {
+		Fresh(lang);
 		PlayerPrefs.DeleteAll();
 		Host.Start(scene);
 	}
@@ -44,4 +49,6 @@ static class Play {
 	public static Vector3 Player() { return PlayerManager.createdPlayers[0].transform.position; }
 
 	public static GameObject Find(string name) { return Engine.Find(name); }
+
+	public static void Put(float x, float y) { PlayerManager.createdPlayers[0].transform.position = new Vector3(x, y, 0f); }
 }
