@@ -50,5 +50,12 @@ static class Play {
 
 	public static GameObject Find(string name) { return Engine.Find(name); }
 
+	/// <summary>Leaves a play scene for another the way the game does, through PlayerManager.Fade.</summary>
+	public static string Go(string scene) {
+		PlayerManager.instance.StartCoroutine(PlayerManager.Fade(scene));
+		Run("121");
+		return Run("2");
+	}
+
 	public static void Put(float x, float y) { PlayerManager.createdPlayers[0].transform.position = new Vector3(x, y, 0f); }
 }
