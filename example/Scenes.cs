@@ -118,13 +118,17 @@ public static class Scenes {
 			walker.walkAnimation = "walk";
 			walker.dieAnimation = "die";
 			Spoofy spoofy = Walker<Spoofy>("Spoofy", 26f, "Untagged");
-			spoofy.transform.position = new Vector3(26f, 2.5f, 0f);
+			spoofy.transform.position = new Vector3(26f, 1f, 0f);
 			spoofy.GetComponent<CharacterController>().isTrigger = true;
 			Turn(30f); Turn(44f);
 			Walker<Jabber>("Jabber", 37f, "Monster");
+			Box("Log", new Vector3(41f, 0.5f, 0f), Vector3.one, false);
 			Turn(50f); Turn(64f);
 			GameObject bullet = Prop("Grasshopper Bullet");
-			Walker<GrasshopperTwo>("Grasshopper", 57f, "Untagged").bulletObject = bullet;
+			GrasshopperTwo grasshopper = Walker<GrasshopperTwo>("Grasshopper", 57f, "Untagged");
+			grasshopper.bulletObject = bullet;
+			grasshopper.transform.position = new Vector3(57f, 0.6f, 0f);
+			grasshopper.GetComponent<CharacterController>().center = Vector3.zero;
 			Pickup("Crystal", new Vector3(80f, 1f, 0f), false);
 			break;
 		case "TroublingTrees":
