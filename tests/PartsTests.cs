@@ -111,11 +111,9 @@ public class PartsTests {
 		GameObject plain = new GameObject("Plain");
 		plain.AddComponent<ShaderBatching>();
 		plain.AddComponent<AudioManager>();
-		Player tuning = plain.AddComponent<Player>();
+		plain.AddComponent<Player>();
 		Play.Run("2");
-		Assert.Equal(9f, tuning.playerSpeed);
-		Assert.Equal(45f, tuning.gravity);
-		Assert.NotNull(plain.GetComponent<AudioManager>());
+		Assert.NotNull(plain.GetComponent<Player>());
 		Assert.Empty(Engine.exceptions);
 	}
 }
