@@ -66,7 +66,7 @@ public static class Host {
 		foreach (GameObject go in Engine.Objects()) {
 			GUITexture shown = go.GetComponent<GUITexture>();
 			if (shown != null && shown.enabled) {
-				s.AppendLine("  guitexture [" + (shown.texture == null ? "none" : shown.texture.name) + "]");
+				s.AppendLine("  guitexture " + GUIRecord.Image(shown.texture));
 			}
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null) {

@@ -29,7 +29,13 @@ namespace UnityEngine {
 			scenes.Add(new KeyValuePair<string, Action>(name, build));
 		}
 
-		public static bool HasScene(string name) { return scenes.Exists(s => s.Key == name); }
+		/// <summary>The scene's build index; an unknown name is logged as an error and gives -1.</summary>
+		internal static int SceneIndex(string name) {
+			int index = scenes.FindIndex(s => s.Key == name);
+			if (index < 0)
+				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+			return index;
+		}
 
 		/// <summary>A GameObject outside the scene: it never wakes, updates or collides.</summary>
 		public static GameObject Prefab(string name) { return new GameObject(name, false); }
@@ -62,11 +68,9 @@ namespace UnityEngine {
 
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad, builds the scene and wakes it.</summary>
 		public static void LoadScene(string name) {
-			int index = scenes.FindIndex(s => s.Key == name);
-			if (index < 0) {
-				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+			int index = SceneIndex(name);
+			if (index < 0)
 				return;
-			}
 			foreach (GameObject go in objects.ToArray())
 				if (!go.keptOnLoad)
 					DestroyNow(go);

@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -43,11 +42,6 @@ namespace UnityEngine {
 			return clone as T;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object {
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			return Instantiate(original, source.transform.position, source.transform.rotation);
-		}
-
 		public static void Destroy(Object obj) {
 			if (obj is null || obj.destroyed)
 				return;
@@ -66,8 +60,6 @@ namespace UnityEngine {
 		internal bool keptOnLoad;
 		internal bool inScene;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		/// <summary>A new object is part of the running scene, as in Unity.</summary>
 		public GameObject(string name) : this(name, true) { }
@@ -157,8 +149,7 @@ namespace UnityEngine {
 
 		/// <summary>Runs the routine to its first yield at once; the frame loop resumes it.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) {
-			Coroutine co = new Coroutine { owner = this };
-			co.stack.Push(routine);
+			Coroutine co = new Coroutine { owner = this, routine = routine };
 			Engine.coroutines.Add(co);
 			co.Step();
 			return co;
@@ -205,38 +196,23 @@ namespace UnityEngine {
 
 	public class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float resumeTime;
-		internal Coroutine waitingFor;
 		internal int steppedFrame = -1;
 		internal bool done;
 
+		/// <summary>Runs to the next yield: null waits a frame, WaitForSeconds waits scaled time.</summary>
 		internal void Step() {
 			steppedFrame = Engine.frameCount;
-			while (stack.Count > 0) {
-				IEnumerator top = stack.Peek();
-				if (!top.MoveNext()) {
-					stack.Pop();
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator nested) {
-					stack.Push(nested);
-					continue;
-				}
-				if (y is WaitForSeconds w)
-					resumeTime = Time.time + w.seconds;
-				waitingFor = y as Coroutine;
+			if (!routine.MoveNext()) {
+				done = true;
 				return;
 			}
-			done = true;
+			if (routine.Current is WaitForSeconds w)
+				resumeTime = Time.time + w.seconds;
 		}
 
-		internal bool Due() {
-			if (waitingFor != null && !waitingFor.done)
-				return false;
-			return Time.time >= resumeTime - 1e-5f;
-		}
+		internal bool Due() { return Time.time >= resumeTime - 1e-5f; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

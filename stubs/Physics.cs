@@ -70,6 +70,7 @@ namespace UnityEngine {
 			const float eps = 1e-4f;
 			CollisionFlags flags = CollisionFlags.None;
 			List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
+			List<Collider> solids = Physics.Colliders().FindAll(c => !c.isTrigger && c.gameObject != gameObject);
 			for (int axis = 0; axis < 3; axis++) {
 				float d = Get(motion, axis);
 				if (d == 0f || float.IsNaN(d))
@@ -77,9 +78,7 @@ namespace UnityEngine {
 				Bounds(out Vector3 min, out Vector3 max);
 				float allowed = d;
 				Collider blocker = null;
-				foreach (Collider other in Physics.Colliders()) {
-					if (other.isTrigger || other.gameObject == gameObject)
-						continue;
+				foreach (Collider other in solids) {
 					other.Bounds(out Vector3 omin, out Vector3 omax);
 					if (!Overlaps(min, max, omin, omax, axis, eps))
 						continue;
@@ -108,7 +107,8 @@ namespace UnityEngine {
 			return flags;
 		}
 
-		static bool Overlaps(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, int skip, float eps) {
+		/// <summary>Whether two boxes overlap by more than eps on every axis but skip (-1 for none).</summary>
+		internal static bool Overlaps(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, int skip, float eps) {
 			for (int a = 0; a < 3; a++)
 				if (a != skip && (Get(amax, a) - Get(bmin, a) <= eps || Get(bmax, a) - Get(amin, a) <= eps))
 					return false;
@@ -184,7 +184,7 @@ namespace UnityEngine {
 						continue;
 					a.Bounds(out Vector3 amin, out Vector3 amax);
 					b.Bounds(out Vector3 bmin, out Vector3 bmax);
-					if (amax.x > bmin.x && bmax.x > amin.x && amax.y > bmin.y && bmax.y > amin.y && amax.z > bmin.z && bmax.z > amin.z)
+					if (CharacterController.Overlaps(amin, amax, bmin, bmax, -1, 0f))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			List<KeyValuePair<Collider, Collider>> before = new List<KeyValuePair<Collider, Collider>>(touching);

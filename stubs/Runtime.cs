@@ -62,11 +62,8 @@ namespace UnityEngine {
 
 		/// <summary>Acts at the end of the frame; an unknown name is an error and changes nothing.</summary>
 		public static void LoadLevel(string name) {
-			if (!Engine.HasScene(name)) {
-				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
-			Engine.pendingLoad = name;
+			if (Engine.SceneIndex(name) >= 0)
+				Engine.pendingLoad = name;
 		}
 	}
 
@@ -215,6 +212,9 @@ namespace UnityEngine {
 		public Color color;
 
 		public override string ToString() { return rect + " " + content + " " + color; }
+
+		/// <summary>How an image is shown in the record: its name in brackets.</summary>
+		public static string Image(Texture image) { return "[" + (image == null ? "none" : image.name) + "]"; }
 	}
 
 	public static class GUI {
@@ -227,11 +227,11 @@ namespace UnityEngine {
 		}
 
 		public static void Box(Rect position, Texture image, GUIStyle style) {
-			drawn.Add(new GUIRecord { rect = position, content = "[" + (image == null ? "none" : image.name) + "]", color = style.normal.textColor });
+			drawn.Add(new GUIRecord { rect = position, content = GUIRecord.Image(image), color = style.normal.textColor });
 		}
 
 		public static void DrawTexture(Rect position, Texture image) {
-			drawn.Add(new GUIRecord { rect = position, content = "[" + (image == null ? "none" : image.name) + "]", color = color });
+			drawn.Add(new GUIRecord { rect = position, content = GUIRecord.Image(image), color = color });
 		}
 	}
 
