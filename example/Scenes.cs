@@ -32,6 +32,7 @@ public static class Scenes {
 		LoadingScreen();
 		new GameObject("LevelManager").AddComponent<LevelManager>();
 		new GameObject("Store").AddComponent<Purchase>();
+		new GameObject("Screen Overlay").AddComponent<PlayerAnimations>();
 		MainMneu menu = new GameObject("Cursor").AddComponent<MainMneu>();
 		menu.storyMode = Text("Play", "story", new Vector3(0f, 1f, 0f));
 		menu.donate = Text("Purchase", "purchase", new Vector3(0f, 0f, 0f));

@@ -19,9 +19,9 @@ public class FramerateCounter : MonoBehaviour {
 	        {
 	            fps = frameCount / dt ;
 	            frameCount = 0;
-	            // Subtracting keeps the leftover time instead of zeroing it, so no frames are lost
-	            // between updates.
-	            dt -= 1.0f/updateRate;
+	            // Zeroing the time with the count, so each update divides the frames it counted
+	            // by the time they took.
+	            dt = 0;
         	}
 			return fps;
 		}	

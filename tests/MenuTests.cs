@@ -40,7 +40,7 @@ public class MenuTests {
 		Select("up", 2);
 		Assert.Equal(new Vector3(-1f, 1f, 0f), Play.Find("Cursor").transform.position);
 		Play.Run("1 jump");
-		Play.Run("60");
+		Assert.Contains("box (0, 0, 1920, 1080) [white] RGBA(0.00, 0.00, 0.00, 1.00)", Play.Run("60"));
 		Assert.Equal(new Color(0f, 0f, 0f, 1f), PlayerAnimations.GetScreenOverlayColor());
 		Play.Run("70");
 		Assert.Equal("Lobby", Application.loadedLevelName);

@@ -99,7 +99,7 @@ public class PartsTests {
 			Engine.Frame();
 			fps = FramerateCounter.Fps;
 		}
-		Assert.InRange(fps, 59f, 61f);
+		Assert.InRange(fps, 59.9f, 60.1f);
 	}
 
 	[Fact]
