@@ -132,11 +132,10 @@ namespace UnityEngine {
 
 		static List<MonoBehaviour> Behaviours() {
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed)
-					foreach (Component c in go.components)
-						if (c is MonoBehaviour mb)
-							list.Add(mb);
+			foreach (GameObject go in Objects())
+				foreach (Component c in go.components)
+					if (c is MonoBehaviour mb)
+						list.Add(mb);
 			return list;
 		}
 

@@ -128,11 +128,10 @@ namespace UnityEngine {
 
 		internal static List<Collider> Colliders() {
 			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in Engine.objects)
-				if (!go.destroyed)
-					foreach (Component c in go.components)
-						if (c is Collider col && col.Live)
-							list.Add(col);
+			foreach (GameObject go in Engine.Objects())
+				foreach (Component c in go.components)
+					if (c is Collider col && col.Live)
+						list.Add(col);
 			return list;
 		}
 
