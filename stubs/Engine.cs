@@ -42,7 +42,7 @@ namespace UnityEngine {
 
 		public static List<GameObject> Objects() { return objects.FindAll(o => !o.destroyed); }
 
-		public static GameObject Find(string name) { return objects.Find(o => !o.destroyed && o.name == name); }
+		public static GameObject Find(string name) { return Objects().Find(o => o.name == name); }
 
 		/// <summary>Forgets every object, scene and state, as a new start of the player.</summary>
 		public static void Reset() {
