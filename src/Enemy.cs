@@ -122,8 +122,7 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	public virtual void Die () {
-		// Checks walkAnimation but plays dieAnimation.
-		if(!walkAnimation.Equals(string.Empty))
+		if(!dieAnimation.Equals(string.Empty))
 			GetComponent<Animation>().Play(dieAnimation);
 		deadTimer += Time.smoothDeltaTime;
 		if(deadTimer >= 0.3f){

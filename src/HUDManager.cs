@@ -117,7 +117,7 @@ public class HUDManager : MonoBehaviour {
 			// Jump confirms any entry: the menu always closes and time resumes, and only selection
 			// 2 also leaves the level.
 			if (InputManager.GetButtonDown ("Jump", 0)) {
-				guiStyle.normal.textColor = new Color(0.0f, 0.0f, 0.0f, 0.5f);
+				guiStyle.normal.textColor = darkMode ? new Color(1.0f, 1.0f, 1.0f, 0.75f) : new Color(0.0f, 0.0f, 0.0f, 0.5f);
 				
 				PlayerAnimations.SetScreenOverlayColor (new Color(0f, 0f, 0f, 0f));
 				Time.timeScale = 1f;
@@ -225,7 +225,7 @@ public class HUDManager : MonoBehaviour {
 		}
 		
 		GUI.Box (new Rect (Screen.width * (0.1f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.02f, Screen.width * 0.2f, Screen.width * 0.13f), SpriteManager.coin, guiStyle);
-		GUI.Box (new Rect (Screen.width * (0.2f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[1] + "", guiStyle);
+		GUI.Box (new Rect (Screen.width * (0.2f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[2] + "", guiStyle);
 
 		if (!PlayerManager.inLobby) {
 			if (PlayerManager.playerHealth[2] == 2) {

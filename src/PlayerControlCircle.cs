@@ -33,9 +33,10 @@ public class PlayerControlCircle : MonoBehaviour {
 	
 	private bool thrownAtPlayer;
 	/// <summary>
-	/// This is static, so a single throw pad pulls every player toward the same target at once.
+	/// Set on every player by OnThrow, so a single throw pad pulls every player toward the same target
+	/// at once.
 	/// </summary>
-	private static Transform throwTarget;
+	private Transform throwTarget;
 	private Vector3 throwPlayerPosition;
 
 	public int playerNumber;
@@ -66,14 +67,16 @@ public class PlayerControlCircle : MonoBehaviour {
 	}
 	
 	public static void OnThrow(Transform target) {
-		throwTarget = target;
+		foreach (GameObject player in PlayerManager.createdPlayers)
+			if (player != null)
+				player.GetComponent<PlayerControlCircle>().throwTarget = target;
 	}
 	
 	void OnThrowStop() {
 		if (!moveLocked)
 			return;
 		// Ends the throw with a strong downward speed so the player drops instead of hovering at
-		// the target.
+		// the target. Only this player's target is cleared, so the others glide on to their spots.
 		velocity.y = -5f*gravity*Time.smoothDeltaTime;
 		throwTarget = null;
 	}
@@ -243,7 +246,7 @@ public class PlayerControlCircle : MonoBehaviour {
 		}
 		
 		// Push player down after hit
-		if (characterController.collisionFlags == CollisionFlags.Above && -afterHitForceDown < velocity.y)
+		if ((characterController.collisionFlags & CollisionFlags.Above) != 0 && -afterHitForceDown < velocity.y)
 			velocity.y = -afterHitForceDown;
 		
 		Vector3 neuePosition = Vector3.zero;
@@ -314,9 +317,9 @@ public class PlayerControlCircle : MonoBehaviour {
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, rotation, transform.eulerAngles.z);
 		}
 		if (transform.eulerAngles.y != rotation) {	
-			// Eases the yaw toward the target rotation instead of snapping. This also resets pitch
-			// and roll to zero.
-			transform.eulerAngles = new Vector3(0, (1f-rotationSpeed*Time.smoothDeltaTime) * transform.eulerAngles.y + rotationSpeed*Time.smoothDeltaTime * rotation, 0);	
+			// Eases the yaw toward the target rotation the short way round instead of snapping. This
+			// also resets pitch and roll to zero.
+			transform.eulerAngles = new Vector3(0, Mathf.LerpAngle(transform.eulerAngles.y, rotation, rotationSpeed*Time.smoothDeltaTime), 0);	
 		}
 		
 		// BugFix

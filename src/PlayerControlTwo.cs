@@ -54,10 +54,10 @@ public class PlayerControlTwo : MonoBehaviour {
     private bool thrownAtPlayer;
 
     /// <summary>
-    /// Static, so one OnThrow call pulls every player toward the same target until each reaches its
-    /// slot.
+    /// Set on every player by OnThrow, so one call pulls every player toward the same target until
+    /// each reaches its slot.
     /// </summary>
-    private static Transform throwTarget;
+    private Transform throwTarget;
     private Vector3 throwPlayerPosition;
     
 
@@ -83,7 +83,9 @@ public class PlayerControlTwo : MonoBehaviour {
     }
 
     public static void OnThrow(Transform target) {
-        throwTarget = target; 
+        foreach (GameObject player in PlayerManager.createdPlayers)
+            if (player != null)
+                player.GetComponent<PlayerControlTwo>().throwTarget = target;
     }
 
     void OnThrowStop() {
@@ -91,7 +93,7 @@ public class PlayerControlTwo : MonoBehaviour {
             return;
 
         // Sends the player downward once it arrives, so it drops from the target instead of
-        // hanging there; the shared target is cleared for all players.
+        // hanging there; only this player's target is cleared, so the others glide on to their slots.
         velocity.y = (-5 * gravity) * Time.smoothDeltaTime;
         throwTarget = null;
     }
@@ -385,7 +387,7 @@ public class PlayerControlTwo : MonoBehaviour {
                 jumpEnabled = false;
         }
 
-        if (controller.collisionFlags == CollisionFlags.Above) {
+        if ((controller.collisionFlags & CollisionFlags.Above) != 0) {
             if (gravity > 0) {
                 if (-afterHitForceDown < velocity.y) 
                     velocity.y = -afterHitForceDown;
@@ -447,8 +449,8 @@ public class PlayerControlTwo : MonoBehaviour {
     }
 
     /// <summary>
-    /// Free flight: both axes come from input and are damped by the same friction. When velocity.x
-    /// is 0, Atan gets a division by zero.
+    /// Free flight: both axes come from input and are damped by the same friction. The pitch follows
+    /// the flight direction, in degrees, and stays level while the player is still.
     /// </summary>
     void MoveZeroGravity() {
         GetComponent<Animation>().Play("jumpCapeFly");
@@ -472,7 +474,7 @@ public class PlayerControlTwo : MonoBehaviour {
         velocity.x -= friction * velocity.x * Time.smoothDeltaTime;
         velocity.y -= friction * velocity.y * Time.smoothDeltaTime;
 
-        transform.eulerAngles = new Vector3(Mathf.Atan(velocity.y / velocity.x),
+        transform.eulerAngles = new Vector3(velocity == Vector3.zero ? 0f : Mathf.Atan(velocity.y / velocity.x) * Mathf.Rad2Deg,
                     90f,
                         transform.eulerAngles.z);
 

@@ -86,9 +86,8 @@ public class PlayerHit : MonoBehaviour {
             OnHurt(col.transform.position);
 
         if (col.gameObject.name.ToLower().Equals("target")) {
-            // This copies the array reference, not its values; both names point to the same score
-            // array afterwards.
-            PlayerManager.totalPlayerScores = PlayerManager.playerScores; //Update the score count
+            // The totals take a copy of the scores, so a death returns each score to its value here.
+            PlayerManager.totalPlayerScores = new List<int>(PlayerManager.playerScores); //Update the score count
             if (!PlayerManager.inLobby) { //If level is not in lobby
 
                 PlayerManager.spawnPoint = col.transform.position; //Set new spawn point

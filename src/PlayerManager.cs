@@ -202,8 +202,13 @@ public class PlayerManager : MonoBehaviour {
 		
 		createdPlayers.Clear();
 		playerHealth.Clear();
-		// Both names then refer to the same list, so later changes to one show up in the other.
-		playerScores = totalPlayerScores;
+		// A death returns each score to the total banked at the last checkpoint; any other fade banks
+		// the scores as the new totals. Each is a copy, so the two lists stay apart.
+		if (allDead) {
+			playerScores = new List<int>(totalPlayerScores);
+		} else {
+			totalPlayerScores = new List<int>(playerScores);
+		}
 		allDead = false;
 		
 		// Victory waits two more seconds, then records completion and saves before loading the

@@ -83,14 +83,14 @@ public class TwoPlayerCamera : MonoBehaviour {
 		
 		// Exponential smoothing of the gap between the first two players; for example, with
 		// damping 5 and a 0.02 s frame, each frame moves 10% toward the new gap.
-		if (playersAmount > 1)
+		if (playersAmount > 1 && PlayerManager.createdPlayers[0] != null && PlayerManager.createdPlayers[1] != null)
 			playerDistance = (1 - distanceDamping * Time.smoothDeltaTime) * playerDistance + 
 							distanceDamping * Time.smoothDeltaTime * 
 							Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, PlayerManager.createdPlayers[1].transform.position);
 		else
 			playerDistance = 0;
 		
-		newPosition.x = (1-widthDamping * Time.smoothDeltaTime)*transform.position.x + widthDamping * Time.smoothDeltaTime * wantedPosition.x + pan;
+		newPosition.x = (1-widthDamping * Time.smoothDeltaTime)*transform.position.x + widthDamping * Time.smoothDeltaTime * (wantedPosition.x + pan);
 		newPosition.y = (1-heightDamping * Time.smoothDeltaTime)*transform.position.y + heightDamping * Time.smoothDeltaTime * (wantedPosition.y);
 		// Depth is not smoothed; the camera backs off by half the smoothed player gap on top of
 		// the base distance.
@@ -119,9 +119,8 @@ public class TwoPlayerCamera : MonoBehaviour {
 		}
 
 		inCameraView = true;
-		// Only the distance decides when to stop, so height, pan and angle can still be slightly
-		// off when the loop ends.
-		while(Mathf.Abs(distance - d) >= 0.05f && inCameraView)
+		// Runs until distance, height, pan and angle are all within 0.05 of their targets.
+		while((Mathf.Abs(distance - d) >= 0.05f || Mathf.Abs(height - h) >= 0.05f || Mathf.Abs(pan - p) >= 0.05f || Vector3.Distance(angle, a) >= 0.05f) && inCameraView)
 		{
 			distance += (d - distance)*3*Time.smoothDeltaTime;
 			height += (h - height)*3*Time.smoothDeltaTime;

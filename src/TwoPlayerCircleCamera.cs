@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Camera for a circular level: it stays outside the circle on the line from the centre through the
-/// first player and faces the centre.
+/// first living player and faces the centre.
 /// </summary>
 public class TwoPlayerCircleCamera : MonoBehaviour {
 	
@@ -45,17 +45,19 @@ public class TwoPlayerCircleCamera : MonoBehaviour {
 		if(PlayerManager.CreatedPlayers == null || PlayerManager.allDead)
 			return;
 	
-		if(PlayerManager.createdPlayers.Count > 0)
-		if(!float.IsNaN(PlayerManager.createdPlayers[0].transform.position.x))
-			wantedPosition = PlayerManager.createdPlayers[0].transform.position;
+		// A dead player's slot is null, so the camera follows the first living player.
+		GameObject first = PlayerManager.createdPlayers.Find(p => p != null);
+		if(first != null)
+		if(!float.IsNaN(first.transform.position.x))
+			wantedPosition = first.transform.position;
 
 		// Scales the player's offset from the centre by distance/radius; for example, with radius
 		// 10 and distance 15, a player 10 units out puts the camera 15 units out on the same line.
-		wantedPosition.x = (circleCenter.x - wantedPosition.x) * -distance/circleRadius;
-		wantedPosition.z = (circleCenter.z - wantedPosition.z) * -distance/circleRadius;
+		wantedPosition.x = circleCenter.x + (circleCenter.x - wantedPosition.x) * -distance/circleRadius;
+		wantedPosition.z = circleCenter.z + (circleCenter.z - wantedPosition.z) * -distance/circleRadius;
 		wantedPosition.y += height;
 		
-		if(PlayerManager.createdPlayers.Count > 1)
+		if(PlayerManager.createdPlayers.Count > 1 && PlayerManager.createdPlayers[0] != null && PlayerManager.createdPlayers[1] != null)
 			playerDistance = (1 - distanceDamping * Time.smoothDeltaTime) * playerDistance + 
 							distanceDamping * Time.smoothDeltaTime * 
 							Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, PlayerManager.createdPlayers[1].transform.position);
@@ -69,8 +71,8 @@ public class TwoPlayerCircleCamera : MonoBehaviour {
 		if(!float.IsNaN(newPosition.x))
 			transform.position = newPosition;
 
-		// Atan only covers half a turn, so 180 degrees are added when x is positive to point the
-		// camera back toward the centre.
-		transform.eulerAngles = new Vector3(heightAngle, Mathf.Atan(newPosition.z/-newPosition.x)*360/(2*Mathf.PI) + 90 + ((newPosition.x < 0)?(0):(180)), 0);
+		// Atan only covers half a turn, so 180 degrees are added when the camera is right of the
+		// centre to point it back toward the centre.
+		transform.eulerAngles = new Vector3(heightAngle, Mathf.Atan((newPosition.z - circleCenter.z)/-(newPosition.x - circleCenter.x))*360/(2*Mathf.PI) + 90 + ((newPosition.x < circleCenter.x)?(0):(180)), 0);
 	}
 }

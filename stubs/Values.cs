@@ -176,5 +176,11 @@ namespace UnityEngine {
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
+
+		/// <summary>Lerps between two angles in degrees the short way round.</summary>
+		public static float LerpAngle(float a, float b, float t) {
+			float delta = ((b - a) % 360f + 540f) % 360f - 180f;
+			return a + delta * Clamp01(t);
+		}
 	}
 }

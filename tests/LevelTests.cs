@@ -7,6 +7,7 @@ public class LevelTests {
 		Play.Start("Splash");
 		PlayerPrefs.SetFloat("LobbySpawnX", 18f);
 		PlayerPrefs.SetFloat("LobbySpawnY", 1.5f);
+		PlayerPrefs.SetInt("Score", 7);
 		Engine.LoadScene("Lobby");
 		string lobby = Play.Run("60");
 		Assert.True(Play.Player() == new Vector3(18f, 0f, 0f));
@@ -17,12 +18,16 @@ public class LevelTests {
 		Assert.True(Play.Player() == Vector3.zero);
 		Assert.Contains("[heartFull]", level);
 		Assert.Contains("[lanternNone]", level);
+		Assert.Contains("\" × 7\"", level);
 		Play.Put(16f, 0f);
 		Play.Run("2");
 		Assert.Equal(new Vector3(16f, 1.5f, 0f), Play.Find("PlayerManager").transform.position);
 		Play.Put(30.5f, 0f);
 		Play.Run("300");
 		Assert.Equal(16f, Play.Player().x);
+		PlayerManager.playerHealth.AddRange(new[] { 2, 2 });
+		PlayerManager.playerScores[2] = 3;
+		Assert.Contains("\" × 3\"", Play.Run("1"));
 	}
 
 	[Fact]
@@ -48,13 +53,20 @@ public class LevelTests {
 		Play.Put(16f, 0f);
 		Play.Run("2");
 		Assert.Equal(new Vector3(16f, 1.5f, 0f), PlayerManager.spawnPoint);
-		Assert.Same(PlayerManager.playerScores, PlayerManager.totalPlayerScores);
+		Assert.Equal(PlayerManager.playerScores, PlayerManager.totalPlayerScores);
 	}
 
 	[Fact]
 	public void HitBlinksSecondKillsAndWithNobodyAliveTheLevelReloads() {
 		Play.Start("ForestEntrance");
 		Play.Run("2");
+		Play.Put(4f, 0f);
+		Play.Run("2");
+		Play.Put(16f, 0f);
+		Play.Run("2");
+		Play.Put(6f, 0f);
+		Play.Run("2");
+		Assert.Equal(11, PlayerManager.playerScores[0]);
 		PlayerHit hit = PlayerManager.createdPlayers[0].GetComponent<PlayerHit>();
 		Renderer body = hit.GetComponent<Renderer>();
 		hit.OnHurt(Vector3.zero);
@@ -74,6 +86,7 @@ public class LevelTests {
 		Assert.Equal("ForestEntrance", Application.loadedLevelName);
 		Assert.False(PlayerManager.allDead);
 		Assert.Equal(2, PlayerManager.playerHealth[0]);
+		Assert.Equal(1, PlayerManager.playerScores[0]);
 	}
 
 	[Fact]

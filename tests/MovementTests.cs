@@ -39,6 +39,9 @@ public class MovementTests {
 		Assert.True(Mathf.Abs(moved) > 0.5f);
 		Assert.Equal(moved, Play.Player().x - before, 2);
 
+		GameObject second = Object.Instantiate((GameObject)PlayerManager.instance.playerObject, new Vector3(31.7f, 8f, 0f), Quaternion.identity);
+		second.GetComponent<PlayerControlTwo>().Init(1);
+		PlayerManager.createdPlayers.Add(second);
 		Play.Put(16f, 0f);
 		Play.Run("2");
 		Assert.Equal("book_jump_player", Play.Find("Book").GetComponent<Animation>().playing);
@@ -55,6 +58,7 @@ public class MovementTests {
 		Play.Put(0f, 3f);
 		Play.Run("30");
 		Assert.Equal(3f, Play.Player().y, 3);
+		Assert.False(float.IsNaN(PlayerManager.createdPlayers[0].transform.eulerAngles.x));
 		Play.Run("30 up right");
 		Assert.True(Play.Player().y > 5f);
 		Assert.True(Play.Player().x > 2f);
@@ -63,6 +67,11 @@ public class MovementTests {
 	[Fact]
 	public void CircleLevelKeepsThePlayerOnItsCircleAndTheCameraFacingTheCentre() {
 		Play.Start("AcidRain");
+		TwoPlayerCircleCamera circleCamera = Play.Find("Main Camera").GetComponent<TwoPlayerCircleCamera>();
+		circleCamera.circleCenter = new Vector3(5f, 0f, 0f);
+		Play.Run("90");
+		Assert.Equal(-17.5f, circleCamera.transform.position.x, 1);
+		circleCamera.circleCenter = Vector3.zero;
 		Play.Run("30");
 		Play.Run("120 right");
 		Vector3 p = Play.Player();
@@ -73,5 +82,17 @@ public class MovementTests {
 		Assert.True(flat.magnitude > 11f);
 		Vector3 forward = cam.rotation * Vector3.forward;
 		Assert.True(Vector3.Distance(new Vector3(forward.x, 0f, forward.z).normalized, -flat.normalized) < 0.3f);
+
+		GameObject second = Object.Instantiate((GameObject)PlayerManager.instance.playerObject, new Vector3(5.3f, 5f, 0f), Quaternion.identity);
+		second.GetComponent<PlayerControlCircle>().Init(1);
+		PlayerManager.createdPlayers.Add(second);
+		Transform target = new GameObject("Throw Target").transform;
+		target.position = new Vector3(5f, 5f, 0f);
+		PlayerControlCircle.OnThrow(target);
+		Play.Run("30");
+		Assert.True(Vector3.Distance(Play.Player(), new Vector3(3f, 5f, 0f)) < 0.5f);
+		PlayerManager.createdPlayers[0] = null;
+		Play.Run("30");
+		Assert.Empty(Engine.exceptions);
 	}
 }

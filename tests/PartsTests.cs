@@ -43,6 +43,9 @@ public class PartsTests {
 		Assert.Equal(Play.Player().x + 10f, cam.position.x, 0);
 		Assert.Equal(-25f, cam.position.z, 0);
 		PlayerManager.createdPlayers.Remove(other);
+		TwoPlayerCamera.SetValues(15f, 4f, 2f, Vector3.zero);
+		Play.Run("120");
+		Assert.Equal(Play.Player().x + 2f, cam.position.x, 0);
 
 		TwoPlayerCamera.SetValues(10f, 2f, 0f, Vector3.zero);
 		Assert.Equal(10f, TwoPlayerCamera.distance);
@@ -52,6 +55,9 @@ public class PartsTests {
 		Play.Run("200");
 		Assert.Equal(20f, TwoPlayerCamera.distance, 0);
 		Assert.False(TwoPlayerCamera.inCameraView);
+		cam.GetComponent<TwoPlayerCamera>().StartCoroutine(TwoPlayerCamera.LerpValues(TwoPlayerCamera.distance, 3f, 0f, Vector3.zero));
+		Play.Run("200");
+		Assert.Equal(3f, TwoPlayerCamera.height, 1);
 
 		TwoPlayerCamera.inCameraZone = true;
 		Vector3 spot = cam.position + new Vector3(0f, 10f, 0f);

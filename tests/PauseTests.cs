@@ -5,6 +5,7 @@ public class PauseTests {
 	[Fact]
 	public void MenuPausesMovesResumesAndExitsToTheLobbyThenToTheMenu() {
 		Play.Start("ForestEntrance");
+		Play.Find("HUDManager").GetComponent<HUDManager>().darkMode = true;
 		Play.Run("250");
 		string paused = Play.Run("1 menu");
 		Assert.Contains("\"Paused\"", paused);
@@ -15,7 +16,9 @@ public class PauseTests {
 		Assert.Contains("\"Exit to Lobby\" RGBA(1.00, 1.00, 1.00, 1.00)", Play.Run("1 down"));
 		Play.Run("1");
 		Assert.Contains("\"Resume\" RGBA(1.00, 1.00, 1.00, 1.00)", Play.Run("1 up"));
-		Assert.DoesNotContain("\"Paused\"", Play.Run("1 jump"));
+		string resumed = Play.Run("1 jump");
+		Assert.DoesNotContain("\"Paused\"", resumed);
+		Assert.Contains("\" × 0\" RGBA(1.00, 1.00, 1.00, 0.75)", resumed);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(Color.clear, PlayerAnimations.GetScreenOverlayColor());
 
