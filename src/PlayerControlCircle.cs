@@ -90,8 +90,9 @@ public class PlayerControlCircle : MonoBehaviour {
 			Move();
 			if (playerNumber > 1 && !GetComponent<PlayerHit>().dead) {
 				// Players after the first who drift more than 25 units from player 0 get pulled
-				// back. The NaN check skips this while player 0's position is invalid.
-				if (!float.IsNaN(PlayerManager.createdPlayers[0].transform.position.x) && Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, transform.position) > 25f) {
+				// back. The checks skip this while player 0 is dead (its slot is null) or its position is
+				// invalid.
+				if (PlayerManager.createdPlayers[0] != null && !float.IsNaN(PlayerManager.createdPlayers[0].transform.position.x) && Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, transform.position) > 25f) {
 					StartCoroutine(ThrowAtPlayer(PlayerManager.createdPlayers[0].GetComponent<Transform>()));
 				}
 			}

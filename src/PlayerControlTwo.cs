@@ -116,9 +116,10 @@ public class PlayerControlTwo : MonoBehaviour {
                 Move();
 
             // Any player after the first who falls more than 50 units behind the first created
-            // player is pulled back to it. The NaN check skips a position that is not a number.
+            // player is pulled back to it. The checks skip a dead first player, whose slot is null,
+            // and a position that is not a number.
             if (PlayerManager.createdPlayers.Count > 0 && playerNumber > 1 && !GetComponent<PlayerHit>().dead) {
-                if (!float.IsNaN(PlayerManager.createdPlayers[0].transform.position.x) && Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, transform.position) > 50) {
+                if (PlayerManager.createdPlayers[0] != null && !float.IsNaN(PlayerManager.createdPlayers[0].transform.position.x) && Vector3.Distance(PlayerManager.createdPlayers[0].transform.position, transform.position) > 50) {
                     StartCoroutine(ThrowAtPlayer(PlayerManager.createdPlayers[0].GetComponent<Transform>()));
                 }
             }

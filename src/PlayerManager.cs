@@ -132,6 +132,11 @@ public class PlayerManager : MonoBehaviour {
 			}
 		}
 		
+		// The lantern belongs to the current level, so only a reload of the same level keeps it.
+		if (Application.loadedLevel != lastLevelIndex) {
+			lantern = false;
+		}
+		
 		// Recorded after the check so the next Start can tell a reload from a new level.
 		lastLevelIndex = Application.loadedLevel;
 	}

@@ -54,6 +54,9 @@ public class LevelTests {
 		Play.Run("2");
 		Assert.Equal(new Vector3(16f, 1.5f, 0f), PlayerManager.spawnPoint);
 		Assert.Equal(PlayerManager.playerScores, PlayerManager.totalPlayerScores);
+		Assert.True(PlayerManager.lantern);
+		Play.Go("Lobby");
+		Assert.Contains("[lanternNone]", Play.Go("LostLake"));
 	}
 
 	[Fact]
