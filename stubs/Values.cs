@@ -82,7 +82,7 @@ namespace UnityEngine {
 			}
 		}
 
-		static float Wrap(float degrees) {
+		internal static float Wrap(float degrees) {
 			degrees %= 360f;
 			if (degrees < 0f) degrees += 360f;
 			return degrees >= 360f ? 0f : degrees;
@@ -179,7 +179,7 @@ namespace UnityEngine {
 
 		/// <summary>Lerps between two angles in degrees the short way round.</summary>
 		public static float LerpAngle(float a, float b, float t) {
-			float delta = ((b - a) % 360f + 540f) % 360f - 180f;
+			float delta = Quaternion.Wrap(b - a + 180f) - 180f;
 			return a + delta * Clamp01(t);
 		}
 	}
