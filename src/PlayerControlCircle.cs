@@ -250,9 +250,9 @@ public class PlayerControlCircle : MonoBehaviour {
 		if ((characterController.collisionFlags & CollisionFlags.Above) != 0 && -afterHitForceDown < velocity.y)
 			velocity.y = -afterHitForceDown;
 		
-		Vector3 neuePosition = Vector3.zero;
+		Vector3 newPosition = Vector3.zero;
 		
-		Vector3 positon = Vector3.zero;
+		Vector3 oldPosition = Vector3.zero;
 		
 		// These lines find the player's polar angle around the centre. Atan covers only ±90°, so
 		// adding π fixes the left half-plane.
@@ -270,29 +270,29 @@ public class PlayerControlCircle : MonoBehaviour {
 		
 		// Advances the angle by playerSpeed/radius*dt radians, so playerSpeed acts as arc length
 		// per second. The XZ step is the chord between the old and new points.
-		neuePosition.z = Mathf.Sin(angle+(playerSpeed/circleRadius)*Time.smoothDeltaTime)*-circleRadius;
-		neuePosition.x = Mathf.Cos(angle+(playerSpeed/circleRadius)*Time.smoothDeltaTime)*-circleRadius;
+		newPosition.z = Mathf.Sin(angle+(playerSpeed/circleRadius)*Time.smoothDeltaTime)*-circleRadius;
+		newPosition.x = Mathf.Cos(angle+(playerSpeed/circleRadius)*Time.smoothDeltaTime)*-circleRadius;
 		
-		positon.z = Mathf.Sin(angle)*-circleRadius;
-		positon.x = Mathf.Cos(angle)*-circleRadius;
+		oldPosition.z = Mathf.Sin(angle)*-circleRadius;
+		oldPosition.x = Mathf.Cos(angle)*-circleRadius;
 		
-		velocity.x = neuePosition.x - positon.x;
-		velocity.z = neuePosition.z - positon.z;
+		velocity.x = newPosition.x - oldPosition.x;
+		velocity.z = newPosition.z - oldPosition.z;
 		// velocity.y is stored per second but Move needs per-frame distance. It is scaled down
 		// here and scaled back up after Move.
 		velocity.y *= Time.smoothDeltaTime;
 		
 		
 		//Player attacht to circle
-		float circleRadiusC = Mathf.Sqrt(Mathf.Pow(circleCenter.x-transform.position.x, 2)+Mathf.Pow(circleCenter.z-transform.position.z, 2));
+		float currentRadius = Mathf.Sqrt(Mathf.Pow(circleCenter.x-transform.position.x, 2)+Mathf.Pow(circleCenter.z-transform.position.z, 2));
 		// If the player is outside the circle, the push points toward the centre; if inside, it
 		// points away. Each push is 0.5*dt per frame.
-		if (circleRadius < circleRadiusC)
+		if (circleRadius < currentRadius)
 		{
 			velocity.x+= Mathf.Cos(angle) *0.5f* Time.smoothDeltaTime;
 			velocity.z+= Mathf.Sin(angle) *0.5f* Time.smoothDeltaTime;
 		}
-		if (circleRadius > circleRadiusC)
+		if (circleRadius > currentRadius)
 		{
 			velocity.x-= Mathf.Cos(angle) *0.5f* Time.smoothDeltaTime;
 			velocity.z-= Mathf.Sin(angle) *0.5f* Time.smoothDeltaTime;
@@ -308,7 +308,7 @@ public class PlayerControlCircle : MonoBehaviour {
 
 		// Converts the angle to degrees so the model faces along the tangent. baserotation picks
 		// which way along the circle it faces.
-		rotation = baserotation - angle*360/(2*Mathf.PI);
+		rotation = baserotation - angle*Mathf.Rad2Deg;
 		if (rotation > 360) {
 			rotation -= 360;
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, rotation, transform.eulerAngles.z);

@@ -73,6 +73,6 @@ public class TwoPlayerCircleCamera : MonoBehaviour {
 
 		// Atan only covers half a turn, so 180 degrees are added when the camera is right of the
 		// centre to point it back toward the centre.
-		transform.eulerAngles = new Vector3(heightAngle, Mathf.Atan((newPosition.z - circleCenter.z)/-(newPosition.x - circleCenter.x))*360/(2*Mathf.PI) + 90 + ((newPosition.x < circleCenter.x)?(0):(180)), 0);
+		transform.eulerAngles = new Vector3(heightAngle, Mathf.Atan((newPosition.z - circleCenter.z)/-(newPosition.x - circleCenter.x))*Mathf.Rad2Deg + 90 + ((newPosition.x < circleCenter.x)?(0):(180)), 0);
 	}
 }
