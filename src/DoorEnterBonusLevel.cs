@@ -40,7 +40,7 @@ public class DoorEnterBonusLevel : MonoBehaviour {
 		}
         if (!unlocked) {
             // The lock marker sits at offset (0, 1.75, 2) from the door.
-            Object lock_ = GameObject.Instantiate(lockObject, transform.position + new Vector3(0f, 1.75f, 2f), transform.rotation);
+            GameObject.Instantiate(lockObject, transform.position + new Vector3(0f, 1.75f, 2f), transform.rotation);
         }
     }
 

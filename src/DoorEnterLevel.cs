@@ -39,7 +39,7 @@ public class DoorEnterLevel : MonoBehaviour {
             progress = 0;
 		}
         if (!unlocked) {
-            Object lock_ = GameObject.Instantiate(lockObject, transform.position + new Vector3(0f, 1.75f, 2f), transform.rotation);
+            GameObject.Instantiate(lockObject, transform.position + new Vector3(0f, 1.75f, 2f), transform.rotation);
         }
     }
 

@@ -180,7 +180,7 @@ public class HUDManager : MonoBehaviour {
 		// Coin and score positions shift left as the player count grows; with one player the coin
 		// box starts at 0.4 of the width.
 		GUI.Box (new Rect (Screen.width * (0.5f - PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.02f, Screen.width * 0.2f, Screen.width * 0.13f), SpriteManager.coin, guiStyle);
-		GUI.Box (new Rect (Screen.width * (0.6f - PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[0] + "", guiStyle);
+		GUI.Box (new Rect (Screen.width * (0.6f - PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[0], guiStyle);
 		
 		// Hearts and lantern are hidden in the lobby; only the coin counter shows there.
 		if (!PlayerManager.inLobby) {
@@ -204,7 +204,7 @@ public class HUDManager : MonoBehaviour {
 		}
 		
 		GUI.Box (new Rect (Screen.width * (0.3f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.02f, Screen.width * 0.2f, Screen.width * 0.13f), SpriteManager.coin, guiStyle);
-		GUI.Box (new Rect (Screen.width * (0.4f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[1] + "", guiStyle);
+		GUI.Box (new Rect (Screen.width * (0.4f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[1], guiStyle);
 		
 		if (!PlayerManager.inLobby) {
 			if (PlayerManager.playerHealth[1] == 2) {
@@ -225,7 +225,7 @@ public class HUDManager : MonoBehaviour {
 		}
 		
 		GUI.Box (new Rect (Screen.width * (0.1f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.02f, Screen.width * 0.2f, Screen.width * 0.13f), SpriteManager.coin, guiStyle);
-		GUI.Box (new Rect (Screen.width * (0.2f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[2] + "", guiStyle);
+		GUI.Box (new Rect (Screen.width * (0.2f + PlayerManager.playerHealth.Count * 0.1f), Screen.height * 0.03f, Screen.width * 0.2f, Screen.width * 0.105f), " × " + PlayerManager.playerScores[2], guiStyle);
 
 		if (!PlayerManager.inLobby) {
 			if (PlayerManager.playerHealth[2] == 2) {
