@@ -43,10 +43,8 @@ public class Jabber : MonoBehaviour {
 	void Move () {
 		transform.position = new Vector3(transform.position.x, transform.position.y, Mathf.Round(transform.position.z));
 		
-		CharacterController c = GetComponent<CharacterController>();
-		
 		velocity.y -= Time.smoothDeltaTime * gravity;
-		if(c.isGrounded)
+		if(controller.isGrounded)
 		{
 			// fall on ground
 			velocity.y = -Time.smoothDeltaTime * gravity;
@@ -56,7 +54,7 @@ public class Jabber : MonoBehaviour {
 		// Only solid colliders count as obstacles here.
 		if(Physics.Raycast(transform.position + controller.center, Vector3.left * speed, out hit, rayLength) && !hit.collider.isTrigger){
 			// if I detect an obstacles, jump if its on ground, turn when I am in the air
-			if(c.isGrounded){
+			if(controller.isGrounded){
 				// JUMP
 				if(!rotating)
 					velocity.y = 20;
@@ -79,7 +77,7 @@ public class Jabber : MonoBehaviour {
 			
 		}
 		velocity.x = -speed;
-		c.Move(velocity * Time.smoothDeltaTime); // move using character controller -- implement gravity, handle wall collision
+		controller.Move(velocity * Time.smoothDeltaTime); // move using character controller -- implement gravity, handle wall collision
 	}
 	
 	public void Turn() {
